@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using Brivovo.Renmevio.Core.Design;
+using Brivovo.Renmevio.Office.Core.Consts;
+using Brivovo.Renmevio.Office.Core.Utils;
+using Brivovo.Renmevio.Office.Core.Utils.FileManager;
+
+namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
+{
+    public class WindItemGAIndicatorMapping : OfficeSettingsOperator
+    {
+        private static OfficeSettingsOperator _DefaultInstance = null;
+
+        private static OfficeSettingsOperator GetInstance(string xmlfile)
+        {
+            _DefaultInstance = _DefaultInstance ?? Instance(RuntimeHelper.MapRootPath(string.Format(ConstPath.WindItemGAIndicatorMapping, xmlfile)));
+            return _DefaultInstance;
+        }
+
+
+        /// <summary>
+        /// 返回指标名
+        /// </summary>
+        /// <param name="item"></param>
+        /// <returns></returns>
+        public static string ReturnIndicator(string item, string xmlfile)
+        {
+            IEnumerable<ConfigurationAdd> configs = GetInstance(xmlfile).GetConfigurations();
+
+            foreach (ConfigurationAdd config in configs)
+            {
+                if (string.Compare(config.Key, item, true) == 0)
+                {
+                    return config.Value;
+                }
+            }
+            return item;
+        }
+    }
+}
