@@ -1,7 +1,4 @@
 using System;
-using Brivovo.Renmevio.Core.Controls.Dialog;
-using Brivovo.Renmevio.Core.Controls.Handler;
-using Brivovo.Renmevio.Core.Controls.SmartToolTips;
 using Brivovo.Renmevio.Office.App.Base;
 using Brivovo.Renmevio.Office.Core.Utils.Excel;
 using Brivovo.Renmevio.Office.Interface.BLL;

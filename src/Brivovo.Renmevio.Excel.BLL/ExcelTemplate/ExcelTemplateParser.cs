@@ -10,11 +10,9 @@ using Brivovo.Renmevio.Core.Utils;
 using Brivovo.Renmevio.Office.Core.Utils;
 using Brivovo.Renmevio.Office.Core.Entity;
 using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;
-using Brivovo.Renmevio.Core.Controls.SmartToolTips;
 using Brivovo.Renmevio.Office.Core.Consts;
 using Brivovo.Renmevio.Office.Data.Entity;
 using Brivovo.Renmevio.Office.Data;
-using Brivovo.Renmevio.Core.Controls;
 using DataTable = System.Data.DataTable;
 
 namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate

@@ -142,7 +142,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions
         /// <returns></returns>
         public static object GetValue(string formula)
         {
-            FFMappingFunction ffmf = Singleton<ParserFactory>.Instance.Create(Office.Core.Utils.Excel.FunctionType.Indicator.ToString()).Parse(formula, Category.Indictor.ToString());
+            FFMappingFunction ffmf = Singleton<ParserFactory>.Instance.Create(Office.Core.Utils.Excel.FunctionType.Excel.ToString()).Parse(formula, Category.Indictor.ToString());
             List<object> parameters = new List<object>();
             foreach (FFMappingFunctionParameter ffmfp in ffmf.Parameters)
             {

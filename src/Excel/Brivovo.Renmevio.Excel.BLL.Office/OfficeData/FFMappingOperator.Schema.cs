@@ -120,6 +120,12 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema {
         private string descriptionField;
 
         private string valueField;
+
+        /// <summary>
+        /// 解析时得到的参数类型，不序列化到映射文件
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public Brivovo.Renmevio.Excel.BLL.Functions.Parser.ParserBase.EnumFunctionParameterItemType ItemType { get; set; }
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]

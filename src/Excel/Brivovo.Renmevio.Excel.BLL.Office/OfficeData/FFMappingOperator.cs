@@ -1,4 +1,4 @@
-namespace Brivovo.Renmevio.Excel.BLL.OfficeData
+namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
 {
     using Brivovo.Renmevio.Excel.BLL.Functions.Convertor;
     using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;

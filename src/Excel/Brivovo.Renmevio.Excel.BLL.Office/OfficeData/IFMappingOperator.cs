@@ -144,7 +144,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData
                 }
             }
 
-            return Singleton<ConvertorFactory>.Instance.Create(Language.CN.ToString()).BuildFullFunction(function);
+            return Singleton<ConvertorFactory>.Instance.Create(Language.GAFunction.ToString()).BuildFullFunction(function);
         }
 
         private string GetVolatileParameterValue(FFMappingFunctionParameter[] fFMappingFunctionParameter, IList<KeyValuePair<string, string>> paramsValue)

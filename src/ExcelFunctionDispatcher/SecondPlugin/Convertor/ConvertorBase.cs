@@ -21,7 +21,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Convertor
         /// <returns></returns>
         public FFMappingFunction BuildFullFunction(string functionString, string category)
         {
-            FFMappingFunction function = Singleton<ParserFactory>.Instance.Create(Office.Core.Utils.Excel.FunctionType.CSharpFunction.ToString()).Parse(
+            FFMappingFunction function = Singleton<ParserFactory>.Instance.Create(Office.Core.Utils.Excel.FunctionType.CSharp.ToString()).Parse(
                 functionString, category);
 
             return BuildFullFunction(function);
@@ -73,7 +73,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Convertor
         /// <returns></returns>
         public virtual string GenerateTargetFunction(string functionString, string category)
         {
-            FFMappingFunction function = Singleton<ParserFactory>.Instance.Create(Office.Core.Utils.Excel.FunctionType.Indicator.ToString()).Parse(functionString, category);
+            FFMappingFunction function = Singleton<ParserFactory>.Instance.Create(Office.Core.Utils.Excel.FunctionType.Excel.ToString()).Parse(functionString, category);
             return this.GenerateTargetFunction(this.BuildFullFunction(function));
         }
 

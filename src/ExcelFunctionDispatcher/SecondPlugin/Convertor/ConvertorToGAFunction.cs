@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;
-using Brivovo.Renmevio.Excel.BLL.OfficeData.ItemsMapping;
+using WindItemGAIndicatorMapping = Brivovo.Renmevio.Excel.BLL.OfficeData.ItemsMapping.WindItemGAIndicatorMapping;
 
 namespace Brivovo.Renmevio.Excel.BLL.Functions.Convertor
 {

@@ -40,6 +40,8 @@ namespace Brivovo.Renmevio.Excel.BLL.Initialize
                 ChangeWait(Messages.InitDataFromIDataQuery);
 
                 BLLOfficeInstance.App.Message += app_Message;
+
+                result = true;
             }
             else
             {

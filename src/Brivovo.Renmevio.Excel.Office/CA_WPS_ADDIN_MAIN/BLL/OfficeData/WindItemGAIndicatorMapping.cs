@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Brivovo.Renmevio.Core.Design;
 using Brivovo.Renmevio.Office.Core.Consts;
 using Brivovo.Renmevio.Office.Core.Utils;
-using Brivovo.Renmevio.Office.Core.Utils.FileManager;
 
 namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
 {

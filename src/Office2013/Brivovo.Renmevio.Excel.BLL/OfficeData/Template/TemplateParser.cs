@@ -10,7 +10,6 @@ using System.IO;
 using System.Text;
 using System;
 using System.Collections.Generic;
-using Brivovo.Renmevio.Office.Core.Logger;
 
 namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Template
 {
@@ -69,7 +68,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Template
             {
                 var current = new StringBuilder(template);
 
-                var converter = Singleton<ConvertorFactory>.Instance.Create(Brivovo.Renmevio.Office.Core.Utils.Excel.Language.None.ToString());
+                var converter = Singleton<ConvertorFactory>.Instance.Create(Brivovo.Renmevio.Office.Core.Utils.Excel.Language.CSharp.ToString());
                 var functionScript = converter.GenerateTargetFunction(function);
                 var functionCSharp = FFMappingOperator.ParseCurrentFunctionToCSharpDeclareString(function);
 

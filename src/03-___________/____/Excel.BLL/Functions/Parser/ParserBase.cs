@@ -9,16 +9,8 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
     /// <summary>
     /// 基础公式解析基类
     /// </summary>
-    public abstract class ParserBase
+    public abstract partial class ParserBase
     {
-        /// <summary>
-        /// 解析基本函数
-        /// </summary>
-        /// <param name="functionString">函数字符串</param>
-        /// <param name="category">函数类别:指标、宏指标等</param>
-        /// <returns></returns>
-        public abstract FFMappingFunction Parse(string functionString, string category);
-
         /// <summary>
         /// 按逗号拆分并准化函数参数列表
         /// </summary>

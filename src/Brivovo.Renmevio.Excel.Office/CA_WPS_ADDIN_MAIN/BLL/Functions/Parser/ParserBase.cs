@@ -7,7 +7,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
     /// <summary>
     /// 函数解析基类
     /// </summary>
-    public abstract class ParserBase
+    public abstract partial class ParserBase
     {
         /// <summary>
         /// 解析函数.
@@ -196,7 +196,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
         /// <summary>
         /// 函数参数的类型
         /// </summary>
-        protected enum EnumFunctionParameterItemType
+        public enum EnumFunctionParameterItemType
         {
             /// <summary>
             /// 字符串

@@ -1,0 +1,6 @@
+
+        [ExcelFunction(Category = "{$Category}", Description = @"{$Description}")]
+        public static object {$FunctionNameAndParameters}
+        {
+            return {$FunctionScript};
+        }
