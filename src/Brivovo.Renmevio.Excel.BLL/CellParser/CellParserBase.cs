@@ -2,6 +2,9 @@ using System.Text.RegularExpressions;
 using Microsoft.Office.Interop.Excel;
 using System.Text;
 using System;
+using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;
+using Brivovo.Renmevio.Office.Core.Entity;
+using Brivovo.Renmevio.Office.Core.Utils.Excel;
 
 namespace Brivovo.Renmevio.Excel.BLL.CellParser
 {
@@ -33,9 +36,43 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
             return result.ToString();
         }
 
+        /// <summary>
+        /// 在单元格处输出报表：表头各项逐行（Newlines 换到下一行）合并 Colspan 列并设置样式，
+        /// 其下为数据区（首列为日期）；单元格本身是日期列的表头
+        /// </summary>
+        internal static void ExportData(DescRanges descRanges, object[,] datas, Microsoft.Office.Interop.Excel.Range singleCell)
+        {
+            int row = 0, column = 1;
+            foreach (DescRange item in descRanges.Items)
+            {
+                if (item.Newlines)
+                {
+                    row++;
+                    column = 1;
+                }
+                var range = ((Microsoft.Office.Interop.Excel.Range)singleCell.get_Item(row + 1, column + 1)).get_Resize(1, item.Colspan);
+                range.Merge();
+                range.Value2 = item.Text;
+                RangeStylesOperator.SetRangeStyle(range, item.Style);
+                column += item.Colspan;
+            }
+
+            var headerRows = descRanges.Items.Count > 0 ? row + 1 : 0;
+            if (datas.GetLength(0) > 0)
+            {
+                var dataRange = ((Microsoft.Office.Interop.Excel.Range)singleCell.get_Item(headerRows + 1, 1)).get_Resize(datas.GetLength(0), datas.GetLength(1));
+                dataRange.Value2 = datas;
+            }
+
+            var window = ExcelGlobals.Application.ActiveWindow;
+            window.SplitRow = singleCell.Row + headerRows - 1;
+            window.SplitColumn = singleCell.Column;
+            window.FreezePanes = true;
+        }
+
         private static string GetCellValueByAddress(Worksheet worksheet, string address,string prestring,string nextstring)
         {
-            var value = worksheet.Range[address].Value;
+            dynamic value = worksheet.get_Range(address).get_Value();
             string val;
             if (value is DateTime)
             {

@@ -25,7 +25,7 @@ namespace Brivovo.Renmevio.Excel.BLL.QuotesGraphicsExport
         public static void ParseAndFillData(Excel.Worksheet worksheet, Excel.Range singleCell)
         {
             string[] dataSourceParamStr = new string[7];
-            string funString = "adads";
+            string funString = singleCell.Formula.ToString();
             object[] paramsObj = new object[] { "SECUCODE", "ENGABBR", "BEGINDATE", "ENDDATE", "FREQUENCY", "AAYPATTERN", "AAYBENCHMARK", "RESULTFORMAT" };
 
             IDictionary<string, string[]> dataSourceParam = ConvertToParamterList(funString, paramsObj, ref dataSourceParamStr);
