@@ -51,6 +51,47 @@ namespace Brivovo.Renmevio.Excel.BLL.Initialize
             _state = InitializerState.NoneState;
         }
 
+        public override bool Execute(bool isForce)
+        {
+            var result = false;
+
+            if (isForce || _state == InitializerState.NoneState || _state == InitializerState.AbnormalState)
+            {
+                _state = InitializerState.Executing;
+                try
+                {
+                    // 未处理异常
+                    AppDomain.CurrentDomain.UnhandledException -= CurrentDomain_UnhandledException;
+                    AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
+                    System.Windows.Forms.Application.ThreadException -= Application_ThreadException;
+                    System.Windows.Forms.Application.ThreadException += Application_ThreadException;
+
+                    // 单元格输入公式
+                    ExcelGlobals.Application.SheetChange -= Application_SheetChange;
+                    ExcelGlobals.Application.SheetChange += Application_SheetChange;
+
+                    result = true;
+                }
+                catch (Exception ex)
+                {
+                    result = false;
+                    LoggerHelper.WirteError(ex);
+                }
+            }
+            else
+            {
+                result = true;
+            }
+            _state = result ? InitializerState.Normal : InitializerState.AbnormalState;
+
+            return result;
+        }
+
+        private static void Application_SheetChange(object sh, Microsoft.Office.Interop.Excel.Range target)
+        {
+            DoChangeEvent_Worksheet(target);
+        }
+
         private static readonly Timer _ChangeEventTimer = new Timer();
         private static void _ChangeEventTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
@@ -62,7 +103,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Initialize
             if (activeWorkSheet != null)
             {
                 var formula = range.Formula as string;
-                FFMappingFunction func = ParserFactory.Instance.Create(FunctionType.Native.ToString()).Parse(formula, Category.Native.ToString());
+                FFMappingFunction func = ParserFactory.Instance.Create(FunctionType.Excel.ToString()).Parse(formula, Category.Native.ToString());
                 if (func != null)
                 {
                     var cellParser = CellParserFactory.Instance.Create(func.Name.ToUpper());
