@@ -1,3 +1,5 @@
+using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;
+using Brivovo.Renmevio.Office.Core.Consts;
 using Brivovo.Renmevio.Office.Core.Utils;
 using System;
 
@@ -18,7 +20,7 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
         /// <summary>
         /// FTP路径
         /// </summary>
-        public static string FTPAddress = "ftp://203.0.113.10:21/";
+        public static string FTPAddress = (OfficeSettingsOperator.DefaultInstance.GetConfiguration(ConstOfficeSettings.FTPAddressKey) ?? new ConfigurationAdd { Value = "ftp://203.0.113.10:21/" }).Value;
 
         /// <summary>
         /// 相对路径
