@@ -201,19 +201,19 @@ namespace ExcelHost
 
         public object NumberFormatLocal
         {
-            get { return Read(c => c.NumberFormatLocal); }
+            get { return ReadFormat(c => c.NumberFormatLocal); }
             set { Write(c => c.NumberFormatLocal = value); }
         }
 
         public object HorizontalAlignment
         {
-            get { return Read(c => c.HorizontalAlignment); }
+            get { return ReadFormat(c => c.HorizontalAlignment); }
             set { Write(c => c.HorizontalAlignment = value); }
         }
 
         public object WrapText
         {
-            get { return Read(c => c.WrapText); }
+            get { return ReadFormat(c => c.WrapText); }
             set { Write(c => c.WrapText = value); }
         }
 
@@ -248,6 +248,16 @@ namespace ExcelHost
                 for (var c = 0; c < _columns; c++)
                     values[r, c] = read(_sheet.GetCell(Row + r, Column + c));
             return values;
+        }
+
+        /// <summary>
+        /// A format of the cells: their common value, or null where they differ.
+        /// </summary>
+        internal object ReadFormat(Func<ExcelCell, object> read)
+        {
+            var values = new List<object>();
+            Write(c => values.Add(read(c)));
+            return values.Distinct().Count() == 1 ? values[0] : null;
         }
 
         internal void Write(Action<ExcelCell> write)
@@ -292,25 +302,25 @@ namespace ExcelHost
 
         public object ColorIndex
         {
-            get { return _range.Read(c => c.FontColorIndex); }
+            get { return _range.ReadFormat(c => c.FontColorIndex); }
             set { _range.Write(c => c.FontColorIndex = value); }
         }
 
         public object Name
         {
-            get { return _range.Read(c => c.FontName); }
+            get { return _range.ReadFormat(c => c.FontName); }
             set { _range.Write(c => c.FontName = value); }
         }
 
         public object Size
         {
-            get { return _range.Read(c => c.FontSize); }
+            get { return _range.ReadFormat(c => c.FontSize); }
             set { _range.Write(c => c.FontSize = value); }
         }
 
         public object Underline
         {
-            get { return _range.Read(c => c.FontUnderline); }
+            get { return _range.ReadFormat(c => c.FontUnderline); }
             set { _range.Write(c => c.FontUnderline = value); }
         }
     }
@@ -326,7 +336,7 @@ namespace ExcelHost
 
         public object ColorIndex
         {
-            get { return _range.Read(c => c.InteriorColorIndex); }
+            get { return _range.ReadFormat(c => c.InteriorColorIndex); }
             set { _range.Write(c => c.InteriorColorIndex = value); }
         }
     }
@@ -342,7 +352,7 @@ namespace ExcelHost
 
         public object LineStyle
         {
-            get { return _range.Read(c => c.BordersLineStyle); }
+            get { return _range.ReadFormat(c => c.BordersLineStyle); }
             set { _range.Write(c => c.BordersLineStyle = value); }
         }
 

@@ -78,7 +78,7 @@ namespace ExcelHost
         /// <summary>
         /// "A1" or "A1:C3".
         /// </summary>
-        public Range get_Range(object Cell1, object Cell2)
+        public Range get_Range(object Cell1, object Cell2 = null)
         {
             var first = ((string)Cell1).Split(':');
             var last = Cell2 is string ? (string)Cell2 : first[first.Length - 1];

@@ -1,0 +1,44 @@
+using Brivovo.Renmevio.Excel.BLL.Functions.Convertor;
+using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;
+using Brivovo.Renmevio.Office.Core.Utils;
+using Xunit;
+
+namespace Brivovo.Renmevio.Excel.BLL.Tests
+{
+    public class ConvertorTests
+    {
+        [Fact]
+        public void GaFormMapsWindItemsToGaIndicators()
+        {
+            var convertor = Singleton<ConvertorFactory>.Instance.Create("GAFunction");
+
+            Assert.Equal("GTC_QTE(000001,CLOSEPRICE,2024-01-05)", convertor.GenerateTargetFunction("=WSS(\"000001\",\"close\",\"2024-01-05\")", "Wind"));
+            Assert.Equal("GTC_QTE(000001,unknownitem,2024-01-05)", convertor.GenerateTargetFunction("=WSS(\"000001\",\"unknownitem\",\"2024-01-05\")", "Wind"));
+            Assert.Null(convertor.GenerateTargetFunction((FFMappingFunction)null));
+        }
+
+        [Fact]
+        public void CSharpFormCallsTheTargetWithTheParameterNames()
+        {
+            var convertor = Singleton<ConvertorFactory>.Instance.Create("CSharp");
+
+            var full = convertor.BuildFullFunction("BRV_QUOTE(indicator,code,day)", "Brivovo");
+
+            Assert.Equal("GTCBase.GetValue(\"GTC_QTE\",code,indicator,day)", convertor.GenerateTargetFunction(full));
+        }
+
+        [Fact]
+        public void CSharpFormOfAFunctionWithoutTargetCallsTheFunctionItself()
+        {
+            var function = new FFMappingFunction { Name = "F", Parameters = new[] { new FFMappingFunctionParameter { Name = "a" }, new FFMappingFunctionParameter { Name = "b" } } };
+
+            Assert.Equal("F(a,b)", Singleton<ConvertorFactory>.Instance.Create("CSharp").GenerateTargetFunction(function));
+        }
+
+        [Fact]
+        public void FactoryGivesNullForAnUnknownLanguage()
+        {
+            Assert.Null(Singleton<ConvertorFactory>.Instance.Create("None"));
+        }
+    }
+}
