@@ -33,6 +33,5 @@ public static class Program
         }
 
         Console.Write(sheet.Print());
-        Environment.Exit(0);
     }
 }

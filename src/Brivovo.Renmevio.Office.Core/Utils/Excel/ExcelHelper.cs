@@ -12,11 +12,12 @@ namespace Brivovo.Renmevio.Office.Core.Utils.Excel
         /// </summary>
         public static string GetExcelNumberPatternByNumberPattern(string pattern)
         {
-            if (string.IsNullOrEmpty(pattern))
+            if (string.IsNullOrWhiteSpace(pattern))
                 return "#,##0.00_ ";
             var upper = pattern.Trim().ToUpper();
+            var digitsText = upper.Length > 1 ? upper.Substring(1) : "2";
             int digits;
-            if (upper.Length >= 1 && "NFP".IndexOf(upper[0]) >= 0 && int.TryParse(upper.Substring(1).Length == 0 ? "2" : upper.Substring(1), out digits))
+            if ("NFP".IndexOf(upper[0]) >= 0 && int.TryParse(digitsText, out digits))
             {
                 var decimals = digits > 0 ? "." + new string('0', digits) : string.Empty;
                 switch (upper[0])
