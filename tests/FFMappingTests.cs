@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Brivovo.Renmevio.Excel.BLL.OfficeData;
 using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;
+using Brivovo.Renmevio.Office.Core.Consts;
+using Brivovo.Renmevio.Office.Core.Utils;
 using Xunit;
 
 namespace Brivovo.Renmevio.Excel.BLL.Tests
@@ -34,6 +37,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
             FFMappingOperator.BrivovoInstance.Add(function);
             try
             {
+                Assert.Contains("<Name>TEST_ADD</Name>", File.ReadAllText(RuntimeHelper.MapRootPath(ConstPath.BrivovoFFmappingXmlPath)));
                 var saved = FFMappingOperator.BrivovoInstance.GetFunction("test_add", "brivovo");
                 Assert.Equal("added by a test", saved.Description);
                 Assert.Equal("1", saved.Parameters.Single().SqlType);
