@@ -44,11 +44,8 @@ namespace Brivovo.Renmevio.Office.Data
         internal static DataTable Query(string sql, IList<object> parameters)
         {
             using (var connection = Open())
-            using (var command = connection.CreateCommand())
+            using (var command = CreateCommand(connection, sql, parameters))
             {
-                command.CommandText = sql;
-                for (var i = 0; i < parameters.Count; i++)
-                    command.Parameters.AddWithValue("@p" + i, parameters[i] ?? DBNull.Value);
                 using (var reader = command.ExecuteReader())
                 {
                     var table = new DataTable();
@@ -77,13 +74,22 @@ namespace Brivovo.Renmevio.Office.Data
         internal static int Execute(string sql, params object[] parameters)
         {
             using (var connection = Open())
-            using (var command = connection.CreateCommand())
+            using (var command = CreateCommand(connection, sql, parameters))
             {
-                command.CommandText = sql;
-                for (var i = 0; i < parameters.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, parameters[i] ?? DBNull.Value);
                 return command.ExecuteNonQuery();
             }
+        }
+
+        /// <summary>
+        /// 命令及其参数 @p0、@p1…
+        /// </summary>
+        private static SqliteCommand CreateCommand(SqliteConnection connection, string sql, IList<object> parameters)
+        {
+            var command = connection.CreateCommand();
+            command.CommandText = sql;
+            for (var i = 0; i < parameters.Count; i++)
+                command.Parameters.AddWithValue("@p" + i, parameters[i] ?? DBNull.Value);
+            return command;
         }
 
         private static Type ColumnType(string declaredType)
