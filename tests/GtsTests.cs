@@ -22,6 +22,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
             Assert.Equal("@", sheet.GetCell(4, 2).NumberFormatLocal);
             Assert.Equal("yyyy/mm/dd", sheet.GetCell(4, 3).NumberFormatLocal);
             Assert.Equal("#,##0.000_ ", sheet.GetCell(4, 4).NumberFormatLocal);
+            Assert.False(TestHost.AnyFormVisible);
         }
 
         [Fact]

@@ -21,6 +21,15 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
             Assert.Equal("GTCBase.GetValue", function.TargetFunction.Name);
         }
 
+        [Fact]
+        public void CSharpParserKeepsAnUnmappedFunctionWithItsParameters()
+        {
+            var function = ParserFactory.Instance.Create("CSharp").Parse("Helper.Round(price, 2)", "Brivovo");
+
+            Assert.Equal("Helper.Round", function.Name);
+            Assert.Equal(new[] { "price", "2" }, function.Parameters.Select(p => p.Name));
+        }
+
         [Theory]
         [InlineData("Excel")]
         [InlineData("Esri")]

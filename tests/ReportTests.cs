@@ -51,6 +51,18 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
         }
 
         [Fact]
+        public void GthSortsTheSecuritiesAndJoinsIndicatorsOfTwoDataSources()
+        {
+            var sheet = TestHost.NewSheet();
+
+            sheet.Cell(1, 1).Formula = "=GTH(\"600000,000001\",\"CLOSEPRICE,PE\",\"2024-01-02\",\"2024-01-03\",\"D\",\"0\",\"0\",\"INDEX\")";
+
+            Assert.Equal("|000001|600000|000001|600000", Row(sheet, 2, 5));
+            Assert.Equal("2024-01-02|12|22|6.1|11.1", Row(sheet, 3, 5));
+            Assert.Equal("2024-01-03|13|23|6.6|11.6", Row(sheet, 4, 5));
+        }
+
+        [Fact]
         public void OtherFormulasAndAnIncompleteGthLeaveTheSheet()
         {
             var sheet = TestHost.NewSheet();
@@ -65,7 +77,8 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
         public void QuotesExportFillsTheReportForTheCellsFormula()
         {
             var sheet = TestHost.NewSheet();
-            sheet.GetCell("C2").Formula = "=GTH(\"000001\",\"OPENPRICE,CLOSEPRICE\",\"2024-01-11\",\"2024-01-12\",\"日\",\"0\",\"0\",\"INDEX\")";
+            sheet.GetCell("A1").Value = "2024-01-11";
+            sheet.GetCell("C2").Formula = "=GTH(\"000001\",\"OPENPRICE,CLOSEPRICE\",A1,\"2024-01-12\",\"日\",\"0\",\"0\",\"INDEX\")";
 
             QuotesGraphicsExport.QuotesGraphicsExport.ParseAndFillData(sheet, sheet.Cell(2, 3));
 

@@ -59,6 +59,17 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
         }
 
         [Fact]
+        public void StartHidesTheWaitDialogOnceItsStepsHaveRun()
+        {
+            BLLExcelInstance.ExcelDataInitializer.ClearState();
+
+            ExcelAddIn.Load(TestHost.Excel);
+
+            Assert.Equal(InitializerState.Normal, BLLExcelInstance.ExcelDataInitializer.State);
+            Assert.False(TestHost.AnyFormVisible);
+        }
+
+        [Fact]
         public void WorkbookRefreshedWithinTheHoursIsNotRecalculated()
         {
             var excel = ApplySettings("{\"AutoRefresh\":true,\"AutoRefreshHours\":4}",

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Brivovo.Renmevio.Excel.BLL;
 using Brivovo.Renmevio.Office.Data;
 using ExcelHost;
@@ -31,6 +32,14 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
         public static ExcelApplication Excel
         {
             get { return _excel.Value; }
+        }
+
+        /// <summary>
+        /// Whether a form, such as the wait dialog, is still shown.
+        /// </summary>
+        public static bool AnyFormVisible
+        {
+            get { return System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Any(form => form.Visible); }
         }
 
         /// <summary>

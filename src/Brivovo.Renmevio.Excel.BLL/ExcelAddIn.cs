@@ -1,3 +1,4 @@
+using Brivovo.Renmevio.Analysis.Controls.Assist;
 using Brivovo.Renmevio.Office.Core.Utils.Excel;
 using Brivovo.Renmevio.Office.Interface.BLL;
 
@@ -16,6 +17,7 @@ namespace Brivovo.Renmevio.Excel.BLL
             initialize.InitCurrentProductSettings();
             initialize.InitCurrentProductData();
             initialize.InitCurrentProductApplication();
+            DialogShow.Instance.Close();
         }
     }
 }

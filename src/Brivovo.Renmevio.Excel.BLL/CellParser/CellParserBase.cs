@@ -12,7 +12,7 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
     {
         public abstract void Run(Worksheet worksheet, Microsoft.Office.Interop.Excel.Range range);
 
-        protected static string ParseCellReferencedValue(Worksheet worksheet, string formula)
+        protected internal static string ParseCellReferencedValue(Worksheet worksheet, string formula)
         {
             const string pattern = @"\b(?<SubValue>[A-Z][1-9]\d*)\b";
             var stringParts = Regex.Split(formula, pattern, RegexOptions.Singleline);

@@ -160,7 +160,7 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
         private static DescRanges GetRangesDesc(string[] indexesArray, string[] secuArray, HQExportFormat hf)
         {
             DescRanges descRanges = new DescRanges();
-            secuArray.ToList().Sort((p1, p2) => p1.CompareTo(p2));
+            Array.Sort(secuArray, (p1, p2) => p1.CompareTo(p2));
             string[] headerText = null;
             string[] rowHeaderText = null;
             if (hf == HQExportFormat.IndexCentered)
@@ -258,7 +258,7 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
                 }
                 else
                 {
-                    dtResult.Merge(ds.Tables[0], true, MissingSchemaAction.AddWithKey);
+                    dtResult.Merge(ds.Tables[0], false, MissingSchemaAction.AddWithKey);
                 }
 
             }

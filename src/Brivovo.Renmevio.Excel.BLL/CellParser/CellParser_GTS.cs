@@ -42,6 +42,10 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
             {
                 LoggerHelper.WirteError(ex);
             }
+            finally
+            {
+                DialogShow.Instance.Close();
+            }
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Brivovo.Renmevio.Excel.BLL.QuotesGraphicsExport
         public static void ParseAndFillData(Excel.Worksheet worksheet, Excel.Range singleCell)
         {
             string[] dataSourceParamStr = new string[7];
-            string funString = singleCell.Formula.ToString();
+            string funString = CellParser.CellParserBase.ParseCellReferencedValue(worksheet, singleCell.Formula.ToString());
             object[] paramsObj = new object[] { "SECUCODE", "ENGABBR", "BEGINDATE", "ENDDATE", "FREQUENCY", "AAYPATTERN", "AAYBENCHMARK", "RESULTFORMAT" };
 
             IDictionary<string, string[]> dataSourceParam = ConvertToParamterList(funString, paramsObj, ref dataSourceParamStr);
@@ -229,7 +229,7 @@ namespace Brivovo.Renmevio.Excel.BLL.QuotesGraphicsExport
         private static DescRanges GetRangesDesc(string[] indexesArray, string[] secuArray, HQExportFormat hf)
         {
             DescRanges ranges = new DescRanges();
-            secuArray.ToList().Sort((p1, p2) => p1.CompareTo(p2));
+            Array.Sort(secuArray, (p1, p2) => p1.CompareTo(p2));
 
             string[] first = indexesArray;
             string[] second = secuArray;
@@ -326,7 +326,7 @@ namespace Brivovo.Renmevio.Excel.BLL.QuotesGraphicsExport
                 if (mergerTable == null)
                     mergerTable = ds.Tables[0];
                 else
-                    mergerTable.Merge(ds.Tables[0], true, MissingSchemaAction.AddWithKey);
+                    mergerTable.Merge(ds.Tables[0], false, MissingSchemaAction.AddWithKey);
             }
 
             DataTable sortedTable = null;

@@ -33,7 +33,8 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
                                                                     category) ?? new FFMappingFunction
                                                                     {
                                                                         Name = matchRegex.Groups["name"].Value,
-                                                                        Category = category
+                                                                        Category = category,
+                                                                        Parameters = new FFMappingFunctionParameter[0]
                                                                     };
                         result = function;
 
