@@ -24,6 +24,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
         /// </summary>
         private static ExcelApplication ApplySettings(string systemSetting, Action<ExcelApplication> prepare = null)
         {
+            var host = TestHost.Excel;
             var excel = new ExcelApplication();
             excel.Workbooks.Add(null);
             if (prepare != null)
@@ -37,7 +38,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
                 }
                 finally
                 {
-                    ExcelGlobals.Application = TestHost.Excel;
+                    ExcelGlobals.Application = host;
                 }
             });
             return excel;
