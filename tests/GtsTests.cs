@@ -26,6 +26,16 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
         }
 
         [Fact]
+        public void GtsTakesAnEmptyReferencedCellAsNoFilter()
+        {
+            var sheet = TestHost.NewSheet();
+
+            sheet.Cell(1, 1).Formula = "=GTS(\"行情\",{\"TRADINGDAY='2024-01-05'\"},{C9})";
+
+            Assert.Equal("000001|600000", sheet.Text(3, 1) + "|" + sheet.Text(4, 1));
+        }
+
+        [Fact]
         public void GtsWithTheWrongNumberOfArgumentsLeavesTheSheet()
         {
             var sheet = TestHost.NewSheet();

@@ -21,8 +21,8 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
         public void GthIndexReportFillsTheCrossTableAtTheCell()
         {
             var sheet = TestHost.NewSheet();
-            sheet.GetCell("B1").Value = "2024-01-04";
-            var formula = "=GTH(\"000001,600000\",\"CLOSEPRICE,OPENPRICE\",\"2024-01-03\",B1,\"D\",\"0\",\"0\",\"INDEX\")";
+            sheet.GetCell("AA1").Value = "2024-01-04";
+            var formula = "=GTH(\"000001,600000\",\"CLOSEPRICE,OPENPRICE\",\"2024-01-03\",AA1,\"D\",\"0\",\"0\",\"INDEX\")";
 
             sheet.Cell(3, 1).Formula = formula;
 
@@ -47,7 +47,19 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
             Assert.Equal("000001|600000", Row(sheet, 1, 3).Substring(Row(sheet, 1, 3).IndexOf('|') + 1));
             Assert.Equal("|收盘价|收盘价", Row(sheet, 2, 3));
             Assert.Equal("2024-01-05|15|25", Row(sheet, 3, 3));
-            Assert.Equal("||", Row(sheet, 4, 3));
+            Assert.Equal("2024-01-12|22|32", Row(sheet, 4, 3));
+            Assert.Equal("||", Row(sheet, 5, 3));
+        }
+
+        [Fact]
+        public void GthMonthlyReportWithoutATradingDayInItsPeriodHasNoRows()
+        {
+            var sheet = TestHost.NewSheet();
+
+            sheet.Cell(1, 1).Formula = "=GTH(\"000001\",\"CLOSEPRICE\",\"2024-01-02\",\"2024-01-07\",\"M\",\"0\",\"0\",\"INDEX\")";
+
+            Assert.Equal("|000001", Row(sheet, 2, 2));
+            Assert.Equal("|", Row(sheet, 3, 2));
         }
 
         [Fact]

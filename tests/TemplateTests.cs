@@ -52,6 +52,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
 
             ExcelTemplateParser.DeleteFile(_ftp.Uri("ledger/notes.txt"));
             Assert.False(File.Exists(Path.Combine(_ftp.Root, "ledger", "notes.txt")));
+            Assert.Empty(ExcelTemplateParser.GetFileList());
         }
 
         [Fact]
@@ -93,6 +94,11 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
                     Assert.Equal("template v2", ActiveSheet().Text(1, 1));
                     Assert.True(ExcelTemplateParser.CompareLocalVersion(info.Id, "v2"));
                     Assert.False(ExcelTemplateParser.CompareLocalVersion(info.Id, "v1"));
+
+                    File.Delete(server);
+                    info.VerNum = "v3";
+                    ExcelTemplateParser.OpenExcelTemplate(info);
+                    Assert.False(ExcelTemplateParser.CompareLocalVersion(info.Id, "v3"));
                 }
                 finally
                 {
@@ -162,8 +168,13 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
                 ExcelTemplateParser.UpdateLocalVersionConfig("T1", "v2");
                 Assert.True(ExcelTemplateParser.CompareLocalVersion("T1", "v2"));
                 Assert.False(ExcelTemplateParser.CompareLocalVersion("T2", "v2"));
+                ExcelTemplateParser.UpdateLocalVersionConfig("T2", "v1");
+                Assert.True(ExcelTemplateParser.CompareLocalVersion("T2", "v1"));
+                Assert.True(ExcelTemplateParser.CompareLocalVersion("T1", "v2"));
 
-                OfficeSettingsOperator.DefaultInstance.Add(new[] { new ConfigurationAdd { Key = ConstOfficeSettings.TemplateVersion, Value = "T1_1|T2_1" } });
+                OfficeSettingsOperator.DefaultInstance.Remove(new List<string> { ConstOfficeSettings.TemplateVersion });
+                ExcelTemplateParser.UpdateLocalTset("T1", "1");
+                ExcelTemplateParser.UpdateLocalTset("T2", "1");
                 ExcelTemplateParser.UpdateLocalTset("T2", "2");
                 Assert.Equal("T1_1|T2_2", OfficeSettingsOperator.DefaultInstance.GetConfiguration(ConstOfficeSettings.TemplateVersion).Value);
             });

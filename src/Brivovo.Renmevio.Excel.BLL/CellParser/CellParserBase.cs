@@ -2,6 +2,7 @@ using System.Text.RegularExpressions;
 using Microsoft.Office.Interop.Excel;
 using System.Text;
 using System;
+using System.Linq;
 using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;
 using Brivovo.Renmevio.Office.Core.Entity;
 using Brivovo.Renmevio.Office.Core.Utils.Excel;
@@ -14,7 +15,7 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
 
         protected internal static string ParseCellReferencedValue(Worksheet worksheet, string formula)
         {
-            const string pattern = @"\b(?<SubValue>[A-Z][1-9]\d*)\b";
+            const string pattern = @"\b(?<SubValue>[A-Z]{1,3}[1-9]\d*)\b";
             var stringParts = Regex.Split(formula, pattern, RegexOptions.Singleline);
             var result = new StringBuilder();
 
@@ -24,6 +25,11 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
 
                 //even for plain content
                 if (i % 2 == 0)
+                {
+                    result.Append(stringPart);
+                }
+                //a name of two or three letters inside quotes, such as an indicator MA5, is text
+                else if (char.IsLetter(stringPart[1]) && result.ToString().Count(c => c == '"') % 2 == 1)
                 {
                     result.Append(stringPart);
                 }
@@ -80,7 +86,7 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
             }
             else
             {
-                val = value.ToString();
+                val = value == null ? string.Empty : value.ToString();
             }
             if ((prestring.TrimEnd().EndsWith("\"") && nextstring.TrimStart().StartsWith("\"")) || (prestring.TrimEnd().EndsWith("'")&&nextstring.TrimStart().StartsWith("'")))
             {

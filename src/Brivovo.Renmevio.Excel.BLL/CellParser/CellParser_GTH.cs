@@ -12,6 +12,7 @@ using Brivovo.Renmevio.Analysis.Controls.Assist;
 using Brivovo.Renmevio.Office.Core.Utils;
 using Brivovo.Renmevio.Tools.IndexManager.CacheMgr;
 using Brivovo.Renmevio.Office.Data.Entity;
+using Brivovo.Renmevio.Office.App.Base;
 
 namespace Brivovo.Renmevio.Excel.BLL.CellParser
 {
@@ -34,8 +35,9 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
                 ExcelGlobals.Application.ScreenUpdating = false;
                 ParseAndFillData(worksheet, singleCell);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LoggerHelper.WirteError(ex);
             }
             finally
             {
@@ -64,7 +66,7 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
             dynamic dtEnd = Convert.ToDateTime(funParameterMaps["ENDDATE"][0]);
             string strprice = GetDateFilterfrequencyParam(dtBegin, dtEnd, funParameterMaps["FREQUENCY"][0]);
             DQParameter paramDatasource = null;
-            if (!string.IsNullOrEmpty(strprice))
+            if (strprice != null)
             {
                 paramDatasource = DQParameter.FromString(string.Format("TRADINGDAY IN ({0})"
                     , strprice));
@@ -418,6 +420,10 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
             DateTime tempEndDate = dtEnd;
             while (dtBegin <= tempEndDate)
             {
+                if (ParameterTool.IsTradingDay(tempEndDate) && dtBegin <= tempEndDate)
+                {
+                    paramResult.Add(tempEndDate);
+                }
                 switch (frequency)
                 {
                     case DateFrequency.W:
@@ -430,11 +436,7 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
                         tempEndDate = tempEndDate.AddYears(-1);
                         break;
                     default:
-                        return string.Empty;
-                }
-                if (ParameterTool.IsTradingDay(tempEndDate) && dtBegin <= tempEndDate)
-                {
-                    paramResult.Add(tempEndDate);
+                        return null;
                 }
             }
             StringBuilder paramBuilder = new StringBuilder();

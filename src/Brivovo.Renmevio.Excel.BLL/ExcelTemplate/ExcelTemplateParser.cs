@@ -13,6 +13,7 @@ using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;
 using Brivovo.Renmevio.Office.Core.Consts;
 using Brivovo.Renmevio.Office.Data.Entity;
 using Brivovo.Renmevio.Office.Data;
+using Brivovo.Renmevio.Office.App.Base;
 using DataTable = System.Data.DataTable;
 
 namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
@@ -34,6 +35,7 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
         /// </returns>
         public static string DownloadFile(string uri)
         {
+            FileStream fileStream = null;
             try
             {
                 string root = Path.Combine(JobConst.LocalRootPath, JobConst.RelativePath);
@@ -42,7 +44,7 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
                     Directory.CreateDirectory(root);
                 }
                 string file = root + Path.GetFileName(uri);
-                FileStream fileStream = new FileStream(file, FileMode.Create);
+                fileStream = new FileStream(file, FileMode.Create);
                 FtpWebRequest ftpReq = (FtpWebRequest)WebRequest.Create(new Uri(uri));
                 ftpReq.Method = WebRequestMethods.Ftp.DownloadFile;
                 ftpReq.UseBinary = true;
@@ -64,6 +66,9 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
             }
             catch (Exception ex)
             {
+                if (fileStream != null)
+                    fileStream.Close();
+                LoggerHelper.WirteError(ex);
                 return "";
             }
         }
@@ -149,10 +154,11 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
                     }
                     lineStr = sreader.ReadLine();
                 }
-                result.Remove(result.ToString().LastIndexOf('\n'), 1);
+                if (result.Length > 0)
+                    result.Remove(result.ToString().LastIndexOf('\n'), 1);
                 sreader.Close();
                 webRes.Close();
-                return result.ToString().Split('\n');
+                return result.ToString().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
             }
             catch (Exception ex)
             {
@@ -192,6 +198,7 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
+                fileStream.Close();
                 return false;
             }
         }
@@ -246,14 +253,16 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
                 else
                 {
                     string uri = DownloadFile(info.RelativePath);
-                    UpdateLocalVersionConfig(info.Id, info.VerNum);
+                    if (uri.Length > 0)
+                        UpdateLocalVersionConfig(info.Id, info.VerNum);
                     OpenExcelTemplate(uri);
                 }
             }
             else
             {
                 string uri = DownloadFile(info.RelativePath);
-                UpdateLocalVersionConfig(info.Id, info.VerNum);
+                if (uri.Length > 0)
+                    UpdateLocalVersionConfig(info.Id, info.VerNum);
                 OpenExcelTemplate(uri);
             }
             
@@ -365,6 +374,10 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
                             break;
                         }
                     }
+                    if (list.All(keyValue => keyValue.Text != id))
+                    {
+                        list.Add(new ExcelKeyValueType<string, string>(version, id));
+                    }
                 }
                 json = JSONHelper.SerializeObject(list);
                 OfficeSettingsOperator.DefaultInstance.Add(
@@ -398,7 +411,7 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
                 configValue = config.Value;
             }
             StringBuilder newConfigValue=new StringBuilder("|");
-            string[] configs = configValue.Split('|');
+            string[] configs = configValue.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             string[] itemConfig;
             foreach (string item in configs)
             {
@@ -409,8 +422,12 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
                 }
                 else
                 {
-                    newConfigValue.Append(itemConfig[0] + "_" + itemConfig[1] + "|");
+                    newConfigValue.Append(item + "|");
                 }
+            }
+            if (configs.All(item => item.Split('_')[0] != id))
+            {
+                newConfigValue.Append(id + "_" + version + "|");
             }
             OfficeSettingsOperator.DefaultInstance.Add(
                  new ConfigurationAdd[]

@@ -28,6 +28,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions
                     System.Threading.Thread.Sleep(200);
                     if (_Queue.Count == orgCount)
                         break;
+                    orgCount = _Queue.Count;
                 }
 
                    

@@ -35,7 +35,7 @@ namespace Brivovo.Renmevio.Excel.BLL.QuotesGraphicsExport
             DateTime beginDate = Convert.ToDateTime(dataSourceParam["BEGINDATE"][0]);
             DateTime endDate = Convert.ToDateTime(dataSourceParam["ENDDATE"][0]);
             string dateFilter = GetDateFilterfrequencyParam(beginDate, endDate, dataSourceParam["FREQUENCY"][0]);
-            DQParameter paramDatasource = !string.IsNullOrEmpty(dateFilter)
+            DQParameter paramDatasource = dateFilter != null
                                             ? DQParameter.FromString(string.Format("TRADINGDAY IN ({0})", dateFilter))
                                             : DQParameter.FromString(
                                                 string.Format(
@@ -368,6 +368,9 @@ namespace Brivovo.Renmevio.Excel.BLL.QuotesGraphicsExport
             DateTime dateTime = dtEnd;
             while (dtBegin <= dateTime)
             {
+                if (ParameterTool.IsTradingDay(dateTime) && dtBegin <= dateTime)
+                    temp.Add(dateTime);
+
                 switch (dateFrequence)
                 {
                     case DateFrequency.周:
@@ -380,11 +383,8 @@ namespace Brivovo.Renmevio.Excel.BLL.QuotesGraphicsExport
                         dateTime = dateTime.AddYears(-1);
                         break;
                     default:
-                        return string.Empty;
+                        return null;
                 }
-
-                if (ParameterTool.IsTradingDay(dateTime) && dtBegin <= dateTime)
-                    temp.Add(dateTime);
             }
 
             var paramBuilder = new StringBuilder();
