@@ -1,7 +1,10 @@
+using System.IO;
 using Brivovo.Renmevio.Excel.BLL.Functions.Convertor;
 using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;
+using Brivovo.Renmevio.Office.Core.Consts;
 using Brivovo.Renmevio.Office.Core.Utils;
 using Xunit;
+using WindItemGAIndicatorMapping = Brivovo.Renmevio.Excel.BLL.OfficeData.ItemsMapping.WindItemGAIndicatorMapping;
 
 namespace Brivovo.Renmevio.Excel.BLL.Tests
 {
@@ -15,6 +18,22 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
             Assert.Equal("GTC_QTE(000001,CLOSEPRICE,2024-01-05)", convertor.GenerateTargetFunction("=WSS(\"000001\",\"close\",\"2024-01-05\")", "Wind"));
             Assert.Equal("GTC_QTE(000001,unknownitem,2024-01-05)", convertor.GenerateTargetFunction("=WSS(\"000001\",\"unknownitem\",\"2024-01-05\")", "Wind"));
             Assert.Null(convertor.GenerateTargetFunction((FFMappingFunction)null));
+        }
+
+        [Fact]
+        public void EachMappingFileMapsItsOwnItems()
+        {
+            var otherFile = RuntimeHelper.MapRootPath(string.Format(ConstPath.WindItemGAIndicatorMapping, "TestItems"));
+            File.WriteAllText(otherFile, "<Configuration><Add Key=\"close\" Value=\"PE\" /></Configuration>");
+            try
+            {
+                Assert.Equal("CLOSEPRICE", WindItemGAIndicatorMapping.ReturnIndicator("close", "WindItems"));
+                Assert.Equal("PE", WindItemGAIndicatorMapping.ReturnIndicator("close", "TestItems"));
+            }
+            finally
+            {
+                File.Delete(otherFile);
+            }
         }
 
         [Fact]

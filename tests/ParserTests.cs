@@ -40,6 +40,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
             Assert.Equal("GTC_QTE", function.Name);
             Assert.Equal(new[] { "000001", "CLOSEPRICE", "2024-01-05" }, Values(function));
             Assert.Equal("SecuCode", function.Parameters[0].Name);
+            Assert.Equal("GTC_QTE", ParserFactory.Instance.Create(parser).Parse("=GTC_QTE(TRIM(A1),\"CLOSEPRICE\",\"2024-01-05\")", "Indictor").Name);
         }
 
         [Fact]
@@ -73,15 +74,21 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
             Assert.Equal("WSS", function.Name);
             Assert.Equal(new[] { "\"000001\"", "close", "\"2024-01-05\"" }, Values(function));
             Assert.All(function.Parameters, p => Assert.Equal(ParserBase.EnumFunctionParameterItemType.Variable, p.ItemType));
+
+            Assert.Equal(Values(function), Values(ParserFactory.Instance.Create(parser).Parse("WSS(\"000001\",close,\"2024-01-05\")", "Wind")));
+            var nested = ParserFactory.Instance.Create(parser).Parse("=WSS(\"000001\",close,ROUND(x,2))", "Wind");
+            Assert.Equal(new[] { "\"000001\"", "close", "ROUND(x,2)" }, Values(nested));
+            Assert.Equal(ParserBase.EnumFunctionParameterItemType.Function, nested.Parameters[2].ItemType);
+            Assert.Null(ParserFactory.Instance.Create(parser).Parse("=NOPE(1)", "Wind"));
         }
 
         [Fact]
         public void GtsParserKeepsBracedArgumentsWhole()
         {
-            var function = ParserFactory.Instance.Create("GTS").Parse("=GTS(\"行情\",{\"TRADINGDAY='2024-01-05'\",\"SECUCODE IN ('1','2')\"},{})", "Mapping");
+            var function = ParserFactory.Instance.Create("GTS").Parse("=GTS(\"行情(日)\",{\"TRADINGDAY='2024-01-05'\",\"SECUCODE IN ('1','2')\"},{})", "Mapping");
 
             Assert.Equal("GTS", function.Name);
-            Assert.Equal(new[] { "\"行情\"", "{\"TRADINGDAY='2024-01-05'\",\"SECUCODE IN ('1','2')\"}", "{}" }, Values(function));
+            Assert.Equal(new[] { "\"行情(日)\"", "{\"TRADINGDAY='2024-01-05'\",\"SECUCODE IN ('1','2')\"}", "{}" }, Values(function));
         }
 
         [Fact]

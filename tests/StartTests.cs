@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using Brivovo.Renmevio.Office.BLL.Initialize;
 using Brivovo.Renmevio.Office.Core.Consts;
+using Brivovo.Renmevio.Office.Core.Utils;
 using Brivovo.Renmevio.Office.Core.Utils.Excel;
 using ExcelHost;
 using Microsoft.Office.Core;
@@ -53,7 +55,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
             Assert.Equal(2, excel.MultiThreadedCalculation.ThreadCount);
             Assert.Equal(XlCalculation.xlCalculationAutomatic, excel.Calculation);
             Assert.Equal(1000, excel.RTD.ThrottleInterval);
-            Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), RefreshDate(excel));
+            Assert.StartsWith(DateTime.Now.ToString("yyyy-MM-dd "), RefreshDate(excel));
             Assert.Equal(InitializerState.Normal, BLLExcelInstance.OfficeSettingsInitializer.State);
             Assert.Equal(InitializerState.Normal, BLLExcelInstance.ExcelDataInitializer.State);
             Assert.Equal(InitializerState.Normal, BLLExcelInstance.ApplicationInitializer.State);
@@ -68,6 +70,26 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
 
             Assert.Equal(InitializerState.Normal, BLLExcelInstance.ExcelDataInitializer.State);
             Assert.False(TestHost.AnyFormVisible);
+        }
+
+        [Fact]
+        public void DataStepThatFailsIsRetriedOnTheNextStart()
+        {
+            var mapping = RuntimeHelper.MapRootPath(ConstPath.BrivovoFFmappingXmlPath);
+            BLLExcelInstance.ExcelDataInitializer.ClearState();
+            File.Move(mapping, mapping + ".moved");
+            try
+            {
+                Assert.False(BLLExcelInstance.ExcelDataInitializer.Execute());
+                Assert.Equal(InitializerState.AbnormalState, BLLExcelInstance.ExcelDataInitializer.State);
+            }
+            finally
+            {
+                File.Move(mapping + ".moved", mapping);
+            }
+
+            Assert.True(BLLExcelInstance.ExcelDataInitializer.Execute());
+            Assert.Equal(InitializerState.Normal, BLLExcelInstance.ExcelDataInitializer.State);
         }
 
         [Fact]
@@ -87,7 +109,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
                 e => ((DocumentProperties)e.ActiveWorkbook.CustomDocumentProperties).Add(ConstOfficeSettings.DocumentProperty_LatestedRefreshTimeKey, false, 4, "2020-01-01", null));
 
             Assert.Equal(XlCalculation.xlCalculationAutomatic, excel.Calculation);
-            Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), RefreshDate(excel));
+            Assert.StartsWith(DateTime.Now.ToString("yyyy-MM-dd "), RefreshDate(excel));
         }
 
         [Fact]

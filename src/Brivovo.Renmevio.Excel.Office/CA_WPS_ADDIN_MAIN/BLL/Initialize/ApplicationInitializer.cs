@@ -112,8 +112,14 @@ namespace Brivovo.Renmevio.Excel.BLL.Initialize
                         DialogShow.Instance.SetCaption(Messages.StepLoadingTopicData);
 
                         ExcelGlobals.Application.ScreenUpdating = false;
-                        cellParser.Run(activeWorkSheet, range);
-                        ExcelGlobals.Application.ScreenUpdating = true;
+                        try
+                        {
+                            cellParser.Run(activeWorkSheet, range);
+                        }
+                        finally
+                        {
+                            ExcelGlobals.Application.ScreenUpdating = true;
+                        }
                     }
                 }
             }

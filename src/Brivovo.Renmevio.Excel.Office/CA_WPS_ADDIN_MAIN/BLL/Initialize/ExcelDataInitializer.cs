@@ -1,4 +1,6 @@
+using System;
 using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;
+using Brivovo.Renmevio.Office.App.Base;
 using Brivovo.Renmevio.Office.BLL;
 using Brivovo.Renmevio.Office.BLL.Initialize;
 using Brivovo.Renmevio.Office.Core.Utils;
@@ -31,17 +33,26 @@ namespace Brivovo.Renmevio.Excel.BLL.Initialize
             if (isForce || this.State == InitializerState.NoneState || this.State == InitializerState.AbnormalState)
             {
                 _state = InitializerState.Executing;
-                // 动态初始化函数库
-                FFMappingOperator.BrivovoInstance.GetFunctions();
+                try
+                {
+                    // 动态初始化函数库
+                    FFMappingOperator.BrivovoInstance.GetFunctions();
 
-                Indicator.GetMacroIndexCategoryData();
-                Indicator.GetAllMacroIndicators();
+                    Indicator.GetMacroIndexCategoryData();
+                    Indicator.GetAllMacroIndicators();
 
-                ChangeWait(Messages.InitDataFromIDataQuery);
+                    ChangeWait(Messages.InitDataFromIDataQuery);
 
-                BLLOfficeInstance.App.Message += app_Message;
+                    BLLOfficeInstance.App.Message -= app_Message;
+                    BLLOfficeInstance.App.Message += app_Message;
 
-                result = true;
+                    result = true;
+                }
+                catch (Exception ex)
+                {
+                    result = false;
+                    LoggerHelper.WirteError(ex);
+                }
             }
             else
             {

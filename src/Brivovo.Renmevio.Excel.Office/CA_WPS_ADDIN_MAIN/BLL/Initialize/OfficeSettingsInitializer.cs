@@ -61,7 +61,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Initialize
                 {
                     ExcelGlobals.Application.Calculation = XlCalculation.xlCalculationAutomatic;
                     //记录刷新时间
-                    ExcelHelper.AddCustomProperty(ExcelGlobals.CurrentDocumentProperties, ConstOfficeSettings.DocumentProperty_LatestedRefreshTimeKey, DateTime.Now.ToString("yyyy-MM-dd"));
+                    ExcelHelper.AddCustomProperty(ExcelGlobals.CurrentDocumentProperties, ConstOfficeSettings.DocumentProperty_LatestedRefreshTimeKey, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                 }
                 ExcelGlobals.Application.RTD.ThrottleInterval = calculateSetting.RTDInterval > 0 ? calculateSetting.RTDInterval : Const.RTDThrottleInterval;
             }

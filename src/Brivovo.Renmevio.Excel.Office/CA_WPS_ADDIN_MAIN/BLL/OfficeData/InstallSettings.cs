@@ -24,7 +24,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData
                             var text = sr.ReadLine().Trim();
                             if (string.IsNullOrEmpty(text) == false && text.ToUpper().StartsWith(key.ToUpper() + ":"))
                             {
-                                var splits = text.Split(':');
+                                var splits = text.Split(new[] { ':' }, 2);
                                 if (splits.Length == 2)
                                 {
                                     return splits[1].Trim();
@@ -60,7 +60,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData
                             {
                                 if (text.ToUpper().StartsWith(key.ToUpper() + ":"))
                                 {
-                                    var splits = text.Split(':');
+                                    var splits = text.Split(new[] { ':' }, 2);
                                     if (splits.Length == 2)
                                     {
                                         result = splits[1].Trim();

@@ -191,7 +191,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
         {
             XmlNode configuration = xmlDocument.SelectSingleNode("Configuration");
 
-            foreach (XmlNode node in configuration.ChildNodes)
+            foreach (XmlNode node in configuration.SelectNodes("Add[@Key]"))
             {
                 if (string.Compare(node.Attributes["Key"].Value, key, true) == 0)
                 {

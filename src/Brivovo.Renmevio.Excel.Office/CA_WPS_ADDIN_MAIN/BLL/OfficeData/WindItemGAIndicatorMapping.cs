@@ -6,12 +6,15 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
 {
     public class WindItemGAIndicatorMapping : OfficeSettingsOperator
     {
-        private static OfficeSettingsOperator _DefaultInstance = null;
+        private static readonly Dictionary<string, OfficeSettingsOperator> _DefaultInstances = new Dictionary<string, OfficeSettingsOperator>();
 
         private static OfficeSettingsOperator GetInstance(string xmlfile)
         {
-            _DefaultInstance = _DefaultInstance ?? Instance(RuntimeHelper.MapRootPath(string.Format(ConstPath.WindItemGAIndicatorMapping, xmlfile)));
-            return _DefaultInstance;
+            if (!_DefaultInstances.ContainsKey(xmlfile))
+            {
+                _DefaultInstances[xmlfile] = Instance(RuntimeHelper.MapRootPath(string.Format(ConstPath.WindItemGAIndicatorMapping, xmlfile)));
+            }
+            return _DefaultInstances[xmlfile];
         }
 
 

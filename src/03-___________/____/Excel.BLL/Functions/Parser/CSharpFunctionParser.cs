@@ -23,7 +23,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
                     FFMappingFunction result = null;
 
                     var matchRegex = System.Text.RegularExpressions.Regex.Match(functionString,
-                                                                            @"^(?<name>[a-zA-Z_]\S+)\((?<paramstring>.*)\)$",
+                                                                            @"^(?<name>[a-zA-Z_][^\s(]*)\((?<paramstring>.*)\)$",
                                                                             System.Text.RegularExpressions.RegexOptions.
                                                                                 IgnoreCase |
                                                                             RegexOptions.Singleline);

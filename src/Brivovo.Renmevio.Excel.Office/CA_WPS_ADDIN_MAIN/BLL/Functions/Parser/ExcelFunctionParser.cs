@@ -18,7 +18,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
             }
             FFMappingFunction func = null;
 
-            string regexString = @"^=?(?<name>[a-zA-Z_]\S+)\((?<paramstring>.*)\)$";
+            string regexString = @"^=?(?<name>[a-zA-Z_][^\s(]*)\((?<paramstring>.*)\)$";
 
             var match = Regex.Match(functionString, regexString, RegexOptions.IgnoreCase | RegexOptions.Singleline);
 

@@ -15,7 +15,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
                 return null;
             }
 
-            var match = Regex.Match(functionString, @"^=?(?<name>[a-zA-Z_]\S+)\((?<paramstring>.*)\)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            var match = Regex.Match(functionString, @"^=?(?<name>[a-zA-Z_][^\s(]*)\((?<paramstring>.*)\)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             if (!match.Success)
             {
                 return null;

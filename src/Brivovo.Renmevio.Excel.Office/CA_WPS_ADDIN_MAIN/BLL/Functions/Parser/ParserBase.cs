@@ -24,7 +24,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
         protected string ParseRemoveTrailingParenthesis(string text, string leftParenthesisString, string rightParenthesisString)
         {
             var count = CountParenthesis(text, leftParenthesisString, rightParenthesisString);
-            if ((count == 1))
+            if ((count >= 1))
             {
                 if ((text.StartsWith(leftParenthesisString) && text.EndsWith(rightParenthesisString)))
                 {
@@ -95,7 +95,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
 
         protected FFMappingFunction ParseToEntity(string functionString, string category)
         {
-            string regexString = @"^=?(?<name>[a-zA-Z_]\S+)\(";
+            string regexString = @"^=?(?<name>[a-zA-Z_][^\s(]*)\(";
 
             var match = Regex.Match(functionString, regexString, RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
@@ -104,8 +104,12 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
                 var funcName = match.Groups["name"].Value;
 
                 var func = FFMappingOperator.GetInstance(category).GetFunction(funcName, category);
+                if (func == null)
+                {
+                    return null;
+                }
 
-                var text = functionString.Substring(funcName.Length + 1);
+                var text = functionString.Substring(match.Length - 1);
                 text = this.ParseRemoveTrailingParenthesis(text, "(", ")");
 
                 var paramText = this.ParseText(text);
@@ -148,7 +152,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
                         int count = startIndex - i;
                         if (count > 0)
                         {
-                            itemText += chrTemp + itemObj.ItemText;
+                            itemText += itemObj.ItemText.Substring(1);
                             i = i + count;
 
                             items.Add(new FFMappingFunctionParameter { ItemType = itemObj.ItemType, Value = itemText });
@@ -233,8 +237,9 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
                 {
                     if (chrTemp == startChar)
                     {
-                        itemType = EnumFunctionParameterItemType.String;
+                        itemType = itemText.Length > 0 ? EnumFunctionParameterItemType.Function : EnumFunctionParameterItemType.String;
                         ss.Push(chrTemp);
+                        itemText += chrTemp;
                         continue;
                     }
 
@@ -244,6 +249,9 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
                         itemType = EnumFunctionParameterItemType.Variable;
                         continue;
                     }
+
+                    // 名称之后不是括号：不是函数
+                    return null;
                 }
 
                 if (itemType == EnumFunctionParameterItemType.Variable && chrTemp == '(')

@@ -11,7 +11,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
         {
             FFMappingFunction func = null;
 
-            string regexString = @"^Function (?<name>[a-zA-Z_]\S+)\((?<paramstring>.*)\) As (?<type>[a-zA-Z_]\S+)$";
+            string regexString = @"^Function (?<name>[a-zA-Z_][^\s(]*)\((?<paramstring>.*)\) As (?<type>[a-zA-Z_]\S+)$";
 
             var match = Regex.Match(functionString, regexString, RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
@@ -47,7 +47,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
                         func.Parameters[j] = new FFMappingFunctionParameter();
                     }
 
-                    var temps = paramsList[j].Replace("Optional", string.Empty).Trim().Split(new string[] { "As" }, StringSplitOptions.None);
+                    var temps = paramsList[j].Replace("Optional ", string.Empty).Trim().Split(new string[] { " As " }, StringSplitOptions.None);
 
                     if (temps.Length == 2)
                     {
