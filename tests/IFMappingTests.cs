@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Brivovo.Renmevio.Excel.BLL.OfficeData;
+using Brivovo.Renmevio.Excel.BLL.OfficeData.Schema;
 using Brivovo.Renmevio.Tools.IndexManager.Domain;
 using Xunit;
 
@@ -34,6 +35,26 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
                 IFMappingOperator.DefaultInstance.Remove(new List<string> { "TEST_IND" });
             }
             Assert.Null(IFMappingOperator.DefaultInstance.GetIndicator("TEST_IND"));
+        }
+
+        [Fact]
+        public void NewIndicatorSkipsFunctionsWithoutParametersAndMayOmitAnUntypedLastOne()
+        {
+            FFMappingOperator.BrivovoInstance.Add(new[]
+            {
+                new FFMappingFunction { Name = "TEST_UNIT", Category = "Brivovo", TargetFunction = new FFMappingFunctionTargetFunction(),
+                    Parameters = new[] { new FFMappingFunctionParameter { SqlType = "1" }, new FFMappingFunctionParameter { SqlType = "99" }, new FFMappingFunctionParameter { SqlType = "" } } },
+                new FFMappingFunction { Name = "TEST_NONE", Category = "Brivovo", TargetFunction = new FFMappingFunctionTargetFunction(), Parameters = new FFMappingFunctionParameter[0] }
+            });
+            try
+            {
+                Assert.Equal("TEST_UNIT", IFMappingOperator.DefaultInstance.GetFunctionByIndicator(Indicator("TEST_IND", "1")).Name);
+            }
+            finally
+            {
+                IFMappingOperator.DefaultInstance.Remove(new List<string> { "TEST_IND" });
+                FFMappingOperator.BrivovoInstance.Remove(new Dictionary<string, string> { { "TEST_UNIT", "Brivovo" }, { "TEST_NONE", "Brivovo" } });
+            }
         }
 
         [Fact]

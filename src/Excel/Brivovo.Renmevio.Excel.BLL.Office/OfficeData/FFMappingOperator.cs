@@ -25,7 +25,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
 
         protected XmlDocument xmlDocument = new XmlDocument();
 
-        private static readonly DateTime dt = DateTime.Now;
+        private static DateTime dt = DateTime.Now;
 
         /// <summary>
         /// 初始化类FFMappingOperator的<see cref="FFMappingOperator"/>。
@@ -116,7 +116,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
 
             return from function in functions
                    where (string.Compare(function.Category, category, true) == 0 || string.IsNullOrEmpty(category))
-                         && (string.IsNullOrEmpty(prefix) || function.Name.ToUpper().IndexOf(prefix) != -1 || !(function.Description.ToUpper().IndexOf(prefix) == -1))
+                         && (string.IsNullOrEmpty(prefix) || function.Name.ToUpper().IndexOf(prefix) != -1 || !((function.Description ?? string.Empty).ToUpper().IndexOf(prefix) == -1))
                    select function;
         }
 
@@ -132,7 +132,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
             {
                 if (item.Parameters != null)
                 {
-                    var lastParamSqlType = item.Parameters[item.Parameters.Length - 1].SqlType;
+                    var lastParamSqlType = item.Parameters.Length > 0 ? item.Parameters[item.Parameters.Length - 1].SqlType : null;
                     if (datasourceparameterSqlTypes.Count == item.Parameters.Length ||
                         (string.IsNullOrEmpty(lastParamSqlType) || lastParamSqlType == "0")
                         && datasourceparameterSqlTypes.Count == item.Parameters.Length - 1)
@@ -140,7 +140,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
                         var blIsEqual = true;
                         foreach (var parameter in item.Parameters)
                         {
-                            if (parameter.SqlType != "0" && !datasourceparameterSqlTypes.ContainsKey(parameter.SqlType))
+                            if (!string.IsNullOrEmpty(parameter.SqlType) && parameter.SqlType != "0" && !datasourceparameterSqlTypes.ContainsKey(parameter.SqlType))
                             {
                                 blIsEqual = false;
                                 break;
@@ -206,7 +206,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
                 foreach (var parameter in function.Parameters)
                 {
                     sb.Append(string.Format("[ExcelArgument(Description = @\"{3}\")]{0} {1} {2}",
-                        parameter.TypePrefix, string.IsNullOrEmpty(parameter.Type) ? "object" : parameter.Type, parameter.Name, parameter.Description
+                        parameter.TypePrefix, string.IsNullOrEmpty(parameter.Type) ? "object" : parameter.Type, parameter.Name, parameter.Description == null ? null : parameter.Description.Replace("\"", "\"\"")
                         ).Trim());
                     sb.Append(',');
                 }
@@ -402,7 +402,8 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
             {
                 if ((DateTime.Now - dt).TotalMinutes > 30)
                 {
-                    File.Copy(xmlFilePath, string.Format("{0}_{1}.{2}", xmlFilePath, DateTime.Now.ToString("yyyyMMddHHmmss"), Path.GetExtension(xmlFilePath)));
+                    File.Copy(xmlFilePath, string.Format("{0}_{1}{2}", xmlFilePath, DateTime.Now.ToString("yyyyMMddHHmmss"), Path.GetExtension(xmlFilePath)));
+                    dt = DateTime.Now;
                 }
             }
             catch (Exception ex)
