@@ -49,9 +49,27 @@ namespace Brivovo.Renmevio.Excel.BLL.Tests
         [Fact]
         public void CSharpFormOfAFunctionWithoutTargetCallsTheFunctionItself()
         {
-            var function = new FFMappingFunction { Name = "F", Parameters = new[] { new FFMappingFunctionParameter { Name = "a" }, new FFMappingFunctionParameter { Name = "b" } } };
+            var convertor = Singleton<ConvertorFactory>.Instance.Create("CSharp");
 
-            Assert.Equal("F(a,b)", Singleton<ConvertorFactory>.Instance.Create("CSharp").GenerateTargetFunction(function));
+            Assert.Equal("Helper.Round(price,2)", convertor.GenerateTargetFunction(convertor.BuildFullFunction("Helper.Round(price, 2)", "Brivovo")));
+        }
+
+        [Fact]
+        public void TargetParameterTakesEveryParameterOfItsRange()
+        {
+            var function = new FFMappingFunction
+            {
+                Name = "F",
+                Parameters = new[] { new FFMappingFunctionParameter { Name = "a" }, new FFMappingFunctionParameter { Name = "b" }, new FFMappingFunctionParameter { Name = "c" } },
+                TargetFunction = new FFMappingFunctionTargetFunction
+                {
+                    Name = "G",
+                    TargetParameters = new[] { new FFMappingFunctionTargetFunctionTargetParameter { SubRelatedParameters = "2" }, new FFMappingFunctionTargetFunctionTargetParameter { SubRelatedParameters = "0,-1" } }
+                }
+            };
+            var convertor = Singleton<ConvertorFactory>.Instance.Create("CSharp");
+
+            Assert.Equal("G(c,a,b,c)", convertor.GenerateTargetFunction(convertor.BuildFullFunction(function)));
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions
         static object GetIndicatorValue(string functionName, object[] parameters)
         {
             FFMappingFunction function = FFMappingOperator.BrivovoInstance.GetFunction(functionName, Category.Indictor.ToString());
-
+            if (function == null) return null;
 
             string sqltype = function.Parameters[function.Parameters.Length - 1].SqlType;
 
@@ -75,7 +75,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions
         static object GetMacroIndicatorValue(string functionName, object[] parameters)
         {
             FFMappingFunction function = FFMappingOperator.BrivovoInstance.GetFunction(functionName, Category.Indictor.ToString());
-
+            if (function == null) return null;
             string sqltype = function.Parameters[function.Parameters.Length - 1].SqlType;
           
                 if ((string.IsNullOrEmpty(sqltype) || sqltype == "0")
@@ -316,7 +316,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions
                 {
                     sqlObjs = sqlObjs ?? new List<DQParameter>();
                     string parameterName = GetParameterNameByType(parameterObjs, filterparameterObjs, function.Parameters[index].SqlType, function.Parameters, false);
-                    if (!string.IsNullOrEmpty(parameterName) && parameters[index] != null)
+                    if (!string.IsNullOrEmpty(parameterName) && index < parameters.Count && parameters[index] != null)
                     {
                         sqlObjs.Add(new DQParameter() { FieldName = parameterName, Value = parameters[index].ToString() });
                     }
@@ -347,7 +347,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions
                 {
                     filterObjs = filterObjs ?? new List<DQParameter>();
                     string parameterName = GetParameterNameByType(parameterObjs, filterparameterObjs, function.Parameters[index].SqlType, function.Parameters, true);
-                    if (!string.IsNullOrEmpty(parameterName) && parameters[index] != null)
+                    if (!string.IsNullOrEmpty(parameterName) && index < parameters.Count && parameters[index] != null)
                     {
                         filterObjs.Add(new DQParameter() { FieldName = parameterName, Value = parameters[index].ToString() });
                     }
@@ -418,8 +418,8 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions
                 else
                 {
                     List<ParameterObj> objs2 = new List<ParameterObj>();
-                    objs2.AddRange(parameterObjs);
-                    objs2.AddRange(filterparameterObjs);
+                    objs2.AddRange(parameterObjs ?? new ParameterObj[0]);
+                    objs2.AddRange(filterparameterObjs ?? new ParameterObj[0]);
                     foreach (ParameterObj obj in objs2)
                     {
                         bool exists = false;

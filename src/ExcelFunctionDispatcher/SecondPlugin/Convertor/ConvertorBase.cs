@@ -34,7 +34,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Convertor
         /// <returns></returns>
         public FFMappingFunction BuildFullFunction(FFMappingFunction function)
         {
-                if (function != null && function.TargetFunction.TargetParameters != null)
+                if (function != null && function.TargetFunction != null && function.TargetFunction.TargetParameters != null)
                 {
                     foreach (FFMappingFunctionTargetFunctionTargetParameter par in function.TargetFunction.TargetParameters)
                     {
@@ -46,8 +46,8 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Convertor
                             if (length == -1) length = function.Parameters.Length - start;
                             for (int i = start; i < start + length; i++)
                             {
-                                par.Name = function.Parameters[start].Name;
-                                par.Value = function.Parameters[start].Value;
+                                par.Name = i == start ? function.Parameters[i].Name : par.Name + "," + function.Parameters[i].Name;
+                                par.Value = i == start ? function.Parameters[i].Value : par.Value + "," + function.Parameters[i].Value;
                             }
                         }
                     }
