@@ -420,7 +420,7 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
             DateTime tempEndDate = dtEnd;
             while (dtBegin <= tempEndDate)
             {
-                if (ParameterTool.IsTradingDay(tempEndDate) && dtBegin <= tempEndDate)
+                if (ParameterTool.IsTradingDay(tempEndDate))
                 {
                     paramResult.Add(tempEndDate);
                 }

@@ -368,7 +368,7 @@ namespace Brivovo.Renmevio.Excel.BLL.QuotesGraphicsExport
             DateTime dateTime = dtEnd;
             while (dtBegin <= dateTime)
             {
-                if (ParameterTool.IsTradingDay(dateTime) && dtBegin <= dateTime)
+                if (ParameterTool.IsTradingDay(dateTime))
                     temp.Add(dateTime);
 
                 switch (dateFrequence)
