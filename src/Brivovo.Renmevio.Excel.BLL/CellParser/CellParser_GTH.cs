@@ -54,22 +54,22 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
         private static void ParseAndFillData(Microsoft.Office.Interop.Excel.Worksheet worksheet, Microsoft.Office.Interop.Excel.Range singleCell)
         {
             string[] dataSourceParamStr = new string[7];
-            dynamic funArgumentMaps = ParseCellReferencedValue(worksheet, singleCell.Formula.ToString());
-            dynamic funParameterMaps = ConvertToParamterList(funArgumentMaps
+            string funString = ParseCellReferencedValue(worksheet, singleCell.Formula.ToString());
+            IDictionary<string, string[]> funParameterMaps = ConvertToParamterList(funString
                 , new object[]{"SECUCODE","ENGABBR","BEGINDATE","ENDDATE","FREQUENCY","AAYPATTERN","AAYBENCHMARK","RESULTFORMAT"}
                 , ref dataSourceParamStr);
 
             Hashtable dtMpDatasource = SelectIndexesColumnGroupByDataSource(dataSourceParamStr[1]);
 
             DQParameter paramSecuFilter = DQParameter.FromString(string.Format("SECUCODE IN ({0})", RemoveSuffixString(dataSourceParamStr[0])));
-            dynamic dtBegin = Convert.ToDateTime(funParameterMaps["BEGINDATE"][0]);
-            dynamic dtEnd = Convert.ToDateTime(funParameterMaps["ENDDATE"][0]);
-            string strprice = GetDateFilterfrequencyParam(dtBegin, dtEnd, funParameterMaps["FREQUENCY"][0]);
+            DateTime dtBegin = Convert.ToDateTime(funParameterMaps["BEGINDATE"][0]);
+            DateTime dtEnd = Convert.ToDateTime(funParameterMaps["ENDDATE"][0]);
+            string dateFilter = GetDateFilterfrequencyParam(dtBegin, dtEnd, funParameterMaps["FREQUENCY"][0]);
             DQParameter paramDatasource = null;
-            if (strprice != null)
+            if (dateFilter != null)
             {
                 paramDatasource = DQParameter.FromString(string.Format("TRADINGDAY IN ({0})"
-                    , strprice));
+                    , dateFilter));
             }
             else
             {
@@ -82,10 +82,10 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
             {
                 return DataSource.GetData(datasourceRecord.Key.ToString(), paramDatasource, paramSecuFilter);
             }).ToList();
-            dynamic dtFliter = MargerDataSource(dataSetSource, dtMpDatasource, funParameterMaps["ENGABBR"]);
+            DataTable dtFliter = MargerDataSource(dataSetSource, dtMpDatasource, funParameterMaps["ENGABBR"]);
 
-            string ias = funParameterMaps["RESULTFORMAT"][0].Trim().ToUpper();
-            if ("INDEX".Equals(ias))
+            string resultFormat = funParameterMaps["RESULTFORMAT"][0].Trim().ToUpper();
+            if ("INDEX".Equals(resultFormat))
             {
                 //以指标为中心进行交叉报表
                 string[] indexes = ExchangeIndexesContext(funParameterMaps["ENGABBR"]);
@@ -119,10 +119,10 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
             {
                 for (int h = 0; h < secuArray.Length; h++)
                 {
-                    string cdrow = secuArray[h];
-                    if (secuMap.ContainsKey(cdrow))
+                    string secuCode = secuArray[h];
+                    if (secuMap.ContainsKey(secuCode))
                     {
-                        secuArray[h] = secuMap[cdrow] as string;
+                        secuArray[h] = secuMap[secuCode] as string;
                     }
                 }
             }
@@ -178,12 +178,12 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
 
             for (int g = 0; g < headerText.Length; g++)
             {
-                string iwndex = headerText[g];
+                string index = headerText[g];
                 DescRange drange = new DescRange()
                 {
                     Colspan = rowHeaderText.Count(),
                     Style = "100",
-                    Text = iwndex,
+                    Text = index,
                     RowNum = 0,
                     Newlines = false
                 };

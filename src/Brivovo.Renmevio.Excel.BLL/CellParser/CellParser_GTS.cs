@@ -102,11 +102,11 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
                     string.Compare(gridColumn.ColumnType.Name, typeof (double).Name, true) == 0)
                 {
                     var gridColumnProperty = gridColumn.Tag as GridColumnProperty;
-                    var numberPatternByNumberPattern = "#,##0.00_ ";
+                    var numberFormat = "#,##0.00_ ";
                     if (gridColumnProperty != null)
-                        numberPatternByNumberPattern =
+                        numberFormat =
                             ExcelHelper.GetExcelNumberPatternByNumberPattern(gridColumnProperty.FormatString);
-                    column.NumberFormatLocal = numberPatternByNumberPattern;
+                    column.NumberFormatLocal = numberFormat;
                 }
                 else if (string.Compare(gridColumn.ColumnType.Name, typeof (DateTime).Name, true) == 0)
                 {

@@ -27,7 +27,7 @@ namespace Brivovo.Renmevio.Office.Core.Consts
         /// <summary>
         /// {0}: 类别
         /// </summary>
-        public const string ExcceldnaOutputPath = "Office/Excel/Tools/{0}.dna";
+        public const string ExcelDnaOutputPath = "Office/Excel/Tools/{0}.dna";
 
         /// <summary>
         /// 数据服务的本地数据库及其结构

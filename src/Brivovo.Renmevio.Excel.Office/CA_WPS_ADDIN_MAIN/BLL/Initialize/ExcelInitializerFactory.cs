@@ -11,9 +11,9 @@ namespace Brivovo.Renmevio.Excel.BLL.Initialize
     public class ExcelInitializerFactory : Singleton<ExcelInitializerFactory>
     {
         /// <summary>
-        /// 函数解析类类名前缀
+        /// 初始化类类名前缀
         /// </summary>
-        private readonly string CELLPARSER_CLASS_PREFIX = typeof(ExcelInitializerFactory).FullName.Substring(0, typeof(ExcelInitializerFactory).FullName.LastIndexOf(".")) + ".{0}Initializer";
+        private readonly string INITIALIZER_CLASS_PREFIX = typeof(ExcelInitializerFactory).FullName.Substring(0, typeof(ExcelInitializerFactory).FullName.LastIndexOf(".")) + ".{0}Initializer";
 
 
         /// <summary>
@@ -23,12 +23,12 @@ namespace Brivovo.Renmevio.Excel.BLL.Initialize
         /// <returns></returns>
         public InitializerBase Create(InitializerType initializerType)
         {
-            var className = string.Format(CELLPARSER_CLASS_PREFIX, initializerType);
+            var className = string.Format(INITIALIZER_CLASS_PREFIX, initializerType);
             if (RuntimeHelper.IsValidType(Path.GetFileNameWithoutExtension(typeof(ExcelInitializerFactory).Module.Name), className))
             {
                 var type = Type.GetType(className, true);
-                var cell = (InitializerBase)Activator.CreateInstance(type);
-                return cell;
+                var initializer = (InitializerBase)Activator.CreateInstance(type);
+                return initializer;
             }
             return null;
         }

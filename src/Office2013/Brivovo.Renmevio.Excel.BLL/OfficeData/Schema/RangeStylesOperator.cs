@@ -9,7 +9,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
 {
     public class RangeStylesOperator : OperatorBase
     {
-        const string IndicatorCacheKey = "5C5229CE-D67B-480A-8A48-B02347FC57-{0}";
+        const string StyleCacheKey = "5C5229CE-D67B-480A-8A48-B02347FC57-{0}";
         protected string xmlFilePath;
         protected System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
 
@@ -43,7 +43,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
         #region 读取区域Style
         public StylesStyle GetRangeStyle(string code)
         {
-            var cacheKey = string.Format(IndicatorCacheKey, code);
+            var cacheKey = string.Format(StyleCacheKey, code);
             if (!DomainCache.Contains(cacheKey))
             {
                 if (string.IsNullOrEmpty(code))
@@ -51,7 +51,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
                     return null;
                 }
                 var allStyles = GetAllStyles();
-                var data = allStyles.FirstOrDefault(indicator => string.Compare(indicator.StyleID, code, true) == 0);
+                var data = allStyles.FirstOrDefault(style => string.Compare(style.StyleID, code, true) == 0);
                 if (data != null)
                 {
                     DomainCache.SetData(cacheKey, data);
@@ -104,7 +104,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
 
         protected void ClearItemCache(string code)
         {
-            var cacheKey = string.Format(IndicatorCacheKey, code);
+            var cacheKey = string.Format(StyleCacheKey, code);
             DomainCache.Clear(cacheKey);
         }
     }

@@ -158,7 +158,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Template
             sb = sb.Replace(ConstTemplateLabel.ClasstemplateFunctions, BuildFunctions("Brivovo") + Environment.NewLine + BuildFinancalFunctions());
 
             // 将函数内容写入文件中。
-            string outputFile = string.Format(RuntimeHelper.MapRootPath(ConstPath.ExcceldnaOutputPath), category);
+            string outputFile = string.Format(RuntimeHelper.MapRootPath(ConstPath.ExcelDnaOutputPath), category);
             using (var fs = new FileStream(outputFile, FileMode.Create))
             {
                 using (var sw = new StreamWriter(fs, Encoding.UTF8))

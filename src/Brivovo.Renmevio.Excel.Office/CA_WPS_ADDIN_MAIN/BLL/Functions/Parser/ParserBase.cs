@@ -280,7 +280,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
         /// <summary>
         /// 得到函数参数范围
         /// </summary>
-        protected FunctionParameterParseResult GetParen0thesis(string text, ref int startIndex, char startChar, char endChar)
+        protected FunctionParameterParseResult GetParenthesis0(string text, ref int startIndex, char startChar, char endChar)
         {
             if (startIndex > (text.Length - 1))
                 return null;
