@@ -35,7 +35,7 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
                 }
                 else
                 {
-                    result.Append(GetCellValueByAddress(worksheet, (string) stringPart,i==0?string.Empty:stringParts[i-1],i== stringParts.Length-1 ? string.Empty:stringParts[i + 1]));
+                    result.Append(GetCellValueByAddress(worksheet, stringPart,i==0?string.Empty:stringParts[i-1],i== stringParts.Length-1 ? string.Empty:stringParts[i + 1]));
                 }
             }
 

@@ -19,8 +19,7 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
             if (RuntimeHelper.IsValidType(Path.GetFileNameWithoutExtension(typeof(CellParserFactory).Module.Name), typeName))
             {
                 Type type = Type.GetType(typeName, true);
-                CellParserBase result = (CellParserBase)Activator.CreateInstance(type);
-                return result;
+                return (CellParserBase)Activator.CreateInstance(type);
             }
             return null;
         }

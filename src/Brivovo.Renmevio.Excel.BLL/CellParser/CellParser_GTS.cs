@@ -147,15 +147,13 @@ namespace Brivovo.Renmevio.Excel.BLL.CellParser
 
         public static string FixCaption(string caption)
         {
-            var newCaption = Regex.Replace(caption, "<br>", Convert.ToString('\n'),
+            return Regex.Replace(caption, "<br>", Convert.ToString('\n'),
                 RegexOptions.IgnoreCase);
-            return newCaption;
         }
 
         private static object[] ConvertToArray(string str)
         {
-            var list = ParserBase.ParseParametersToList(str.Trim(new char[] { '{', '}' }));
-            return   list.ToArray();
+            return ParserBase.ParseParametersToList(str.Trim(new char[] { '{', '}' })).ToArray();
         }
     }
 }

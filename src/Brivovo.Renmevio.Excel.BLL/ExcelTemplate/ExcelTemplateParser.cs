@@ -51,7 +51,6 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
                 ftpReq.Credentials = new NetworkCredential(JobConst.ftpUserID, JobConst.ftpPassword);
                 FtpWebResponse ftpRespon = (FtpWebResponse)ftpReq.GetResponse();
                 Stream webStream = ftpRespon.GetResponseStream();
-                long cl = ftpRespon.ContentLength;
                 byte[] buffer = new byte[2048];
                 int readCount = webStream.Read(buffer, 0, 2048);
                 while (readCount > 0)
@@ -112,7 +111,6 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
                 ftpReq.Method = WebRequestMethods.Ftp.DeleteFile;
                 string result = String.Empty;
                 FtpWebResponse response = (FtpWebResponse)ftpReq.GetResponse();
-                long size = response.ContentLength;
                 Stream webStream = response.GetResponseStream();
                 StreamReader readStream = new StreamReader(webStream);
                 result = readStream.ReadToEnd();
@@ -220,13 +218,13 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
             {
                 if (!UploadFile(fileInf))
                 {
-                    return false; ;
+                    return false;
                 }
-                return true; ;
+                return true;
             }
             else
             {
-                return false; ;
+                return false;
             }
         }
         #endregion

@@ -10,20 +10,17 @@ namespace Brivovo.Renmevio.Excel.BLL.FinancialToolbox
     {
         public static IList<PAD_FinaFunction> LoadFunctions()
         {
-            IList<PAD_FinaFunction> finaFunctionslist = FunctionsData.GetList();
-            return finaFunctionslist;
+            return FunctionsData.GetList();
         }
 
         public static PAD_FinaFunction GetFunctionById(long Id)
         {
-            PAD_FinaFunction finaFunction = FunctionsData.GetById(Id);
-            return finaFunction;
+            return FunctionsData.GetById(Id);
         }
 
         public static PAD_FinaFunction GetFunctionByName(string Name)
         {
-            PAD_FinaFunction finaFunction = FunctionsData.GetByName(Name);
-            return finaFunction;
+            return FunctionsData.GetByName(Name);
         }
 
         public static DataTable GetFinaFuncCategoryList()
@@ -38,16 +35,14 @@ namespace Brivovo.Renmevio.Excel.BLL.FinancialToolbox
         /// </summary>
         public static DataTable GetFinaFuncList()
         {
-            DataTable dt = FunctionsData.GetFinaFuncList();
-            return dt;
+            return FunctionsData.GetFinaFuncList();
         }
         /// <summary>
         /// 根据类型编码获取金融函数
         /// </summary>
         public static DataTable GetFinaFuncListByCategoryCode(int CategoryCode)
         {
-            DataTable dt = FunctionsData.GetFinaFuncListByCategoryCode(CategoryCode);
-            return dt;
+            return FunctionsData.GetFinaFuncListByCategoryCode(CategoryCode);
         }
     }
 }

@@ -52,8 +52,7 @@
                 node tmpNode = head.next;
                 tmpNode.next.prev = head;//改变头节点的值
                 head.next = tmpNode.next;
-                string[] tmpstr = new string[] { tmpNode.item[0], tmpNode.item[1], tmpNode.item[2] };
-                return tmpstr;
+                return new string[] { tmpNode.item[0], tmpNode.item[1], tmpNode.item[2] };
             }
         }
     }

@@ -40,8 +40,8 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions
                     int datecount = 0;
                     foreach (Object o in _Queue) 
                     { 
-                            string _gaCode = ((string[])o)[0].ToString();
-                            string _date = ((string[])o)[1].ToString();
+                            string _gaCode = ((string[])o)[0];
+                            string _date = ((string[])o)[1];
                         if (String.Compare(_gaCode, gacode.ToString(), true) == 0)
                             gaCodecount++;
                         if (String.Compare(_date, date.ToString(), true) == 0)

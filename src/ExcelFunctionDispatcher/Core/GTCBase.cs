@@ -211,8 +211,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions
                                     IList<DQParameter> sqlObjs = BuildDicSqlParameters(function, parameters, parameterObjs, null);
 
                                     IList<Hashtable> dqValues = DataSource.GetList(paraString, sqlObjs, null, true);
-                                    Hashtable dr1 = null;
-                                    dr1 = DataSource.GetFirstRowByCondition(dqValues, parafilter);
+                                    Hashtable dr1 = DataSource.GetFirstRowByCondition(dqValues, parafilter);
                                     if (dr1 != null)
                                     {
                                             result = DataSource.GetOriginalValueByColumnName(dr1, fieldName).DefaultFormatToObject();

@@ -29,14 +29,13 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
                                                                             RegexOptions.Singleline);
                     if (matchRegex.Success)
                     {
-                        FFMappingFunction function = FFMappingOperator.GetInstance(category).GetFunction(matchRegex.Groups["name"].Value,
+                        result = FFMappingOperator.GetInstance(category).GetFunction(matchRegex.Groups["name"].Value,
                                                                     category) ?? new FFMappingFunction
                                                                     {
                                                                         Name = matchRegex.Groups["name"].Value,
                                                                         Category = category,
                                                                         Parameters = new FFMappingFunctionParameter[0]
                                                                     };
-                        result = function;
 
                         // 函数参数部分
                         List<string> parameters = ParseParametersToList(matchRegex.Groups["paramstring"].Value);

@@ -91,7 +91,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData
                 {
                     foreach (IndexParamMap paramter in ind.MergeParamterList)
                     {
-                        sqlFilterHashTable.Add(((ParameterObj)paramter).Type, paramter.IsDatasourceParam ? 1 : 0);
+                        sqlFilterHashTable.Add(paramter.Type, paramter.IsDatasourceParam ? 1 : 0);
                     }
                 }
                 //数据源参数不能作为动态函数参数
@@ -136,7 +136,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData
                 }
                 else
                 {
-                    foreach (var entry in paramsValue.Where(entry => string.Compare(entry.Key.ToString(), function.Parameters[i].SqlType, true) == 0))
+                    foreach (var entry in paramsValue.Where(entry => string.Compare(entry.Key, function.Parameters[i].SqlType, true) == 0))
                     {
                         function.Parameters[i].Value = entry.Value;
                         break;
@@ -174,9 +174,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData
         /// <returns></returns>
         public IEnumerable<IFMappingIndicator> GetIndicators()
         {
-            var node = (this.Read<IFMapping>(this.xmlFilePath).Items ?? new IFMappingIndicator[0]);
-
-            return node;
+            return this.Read<IFMapping>(this.xmlFilePath).Items ?? new IFMappingIndicator[0];
         }
 
         /// <summary>
@@ -205,9 +203,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData
                 return indicator;
             }
 
-            var values = DomainCache.GetData(cacheKey);
-
-            return values as IFMappingIndicator;
+            return DomainCache.GetData(cacheKey) as IFMappingIndicator;
         }
 
         /// <summary>

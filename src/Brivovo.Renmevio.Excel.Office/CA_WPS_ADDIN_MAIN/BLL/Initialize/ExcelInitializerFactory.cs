@@ -27,8 +27,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Initialize
             if (RuntimeHelper.IsValidType(Path.GetFileNameWithoutExtension(typeof(ExcelInitializerFactory).Module.Name), className))
             {
                 var type = Type.GetType(className, true);
-                var initializer = (InitializerBase)Activator.CreateInstance(type);
-                return initializer;
+                return (InitializerBase)Activator.CreateInstance(type);
             }
             return null;
         }

@@ -121,9 +121,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
 
         public IEnumerable<ConfigurationAdd> GetConfigurations()
         {
-            IEnumerable<ConfigurationAdd> configs = this.Read<Configuration>(xmlFilePath).Items ?? new ConfigurationAdd[0];
-
-            return configs;
+            return this.Read<Configuration>(xmlFilePath).Items ?? new ConfigurationAdd[0];
         }
 
         public ConfigurationAdd GetConfiguration(string key)
@@ -131,11 +129,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
             if (string.IsNullOrEmpty(key))
                 return null;
 
-            IEnumerable<ConfigurationAdd> configs = GetConfigurations();
-
-            var config = configs.FirstOrDefault(entity => string.Compare(entity.Key, key, true) == 0);
-
-            return config;
+            return GetConfigurations().FirstOrDefault(entity => string.Compare(entity.Key, key, true) == 0);
         }
 
         public T GetConfiguration<T>(string key)
@@ -152,16 +146,14 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
 
         public void Add(IEnumerable<ConfigurationAdd> configurations)
         {
-            var system = this;
-
             foreach (var config in configurations)
             {
-                system.RemoveConfig(config.Key);
+                RemoveConfig(config.Key);
 
-                system.InsertConfig(config);
+                InsertConfig(config);
             }
 
-            system.Save();
+            Save();
 
             this.ClearCache(xmlFilePath);
         }
@@ -175,14 +167,12 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
 
         public void Remove(List<string> configurationKeys)
         {
-            var system = this;
-
             foreach (string key in configurationKeys)
             {
-                system.RemoveConfig(key);
+                RemoveConfig(key);
             }
 
-            system.Save();
+            Save();
 
             this.ClearCache(xmlFilePath);
         }

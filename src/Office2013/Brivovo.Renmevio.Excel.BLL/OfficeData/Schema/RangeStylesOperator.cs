@@ -36,8 +36,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
         }
         public IEnumerable<StylesStyle> GetAllStyles()
         {
-            IEnumerable<StylesStyle> source = Read<Styles>(xmlFilePath).Items ?? new StylesStyle[0];
-            return source;
+            return Read<Styles>(xmlFilePath).Items ?? new StylesStyle[0];
         }
 
         #region 读取区域Style
@@ -60,8 +59,7 @@ namespace Brivovo.Renmevio.Excel.BLL.OfficeData.Schema
             }
             else
             {
-                var result = DomainCache.GetData(cacheKey);
-                return result as StylesStyle;
+                return DomainCache.GetData(cacheKey) as StylesStyle;
             }
         }
         public static void SetRangeStyle(Range range, string styleId)

@@ -9,8 +9,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
     {
         public override FFMappingFunction Parse(string functionString, string category)
         {
-            var entity = ParseToEntity(functionString, category) ;
-            return entity;
+            return ParseToEntity(functionString, category);
         }
     }
 }

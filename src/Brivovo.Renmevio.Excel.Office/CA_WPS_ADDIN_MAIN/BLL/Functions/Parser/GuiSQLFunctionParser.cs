@@ -7,8 +7,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
     {
         public override OfficeData.Schema.FFMappingFunction Parse(string functionString, string category)
         {
-            var entity = ParseToEntity(functionString, category);
-            return entity;
+            return ParseToEntity(functionString, category);
         }
     }
 }

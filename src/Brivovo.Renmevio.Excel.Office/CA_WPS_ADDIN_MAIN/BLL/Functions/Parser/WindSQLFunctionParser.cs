@@ -9,8 +9,7 @@ namespace Brivovo.Renmevio.Excel.BLL.Functions.Parser
     {
         public override FFMappingFunction Parse(string functionString, string category)
         {
-            var entity = base.ParseToEntity(functionString, category);
-            return entity;
+            return base.ParseToEntity(functionString, category);
         }
     }
 }
