@@ -52,11 +52,11 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
                 FtpWebResponse ftpRespon = (FtpWebResponse)ftpReq.GetResponse();
                 Stream webStream = ftpRespon.GetResponseStream();
                 byte[] buffer = new byte[2048];
-                int readCount = webStream.Read(buffer, 0, 2048);
+                int readCount = webStream.Read(buffer, 0, buffer.Length);
                 while (readCount > 0)
                 {
                     fileStream.Write(buffer, 0, readCount);
-                    readCount = webStream.Read(buffer, 0, 2048);
+                    readCount = webStream.Read(buffer, 0, buffer.Length);
                 }
                 webStream.Close();
                 fileStream.Close();
@@ -183,11 +183,11 @@ namespace Brivovo.Renmevio.Excel.BLL.ExcelTemplate
             {
                 Stream strm = ftpReq.GetRequestStream();
 
-                int contentLen = fileStream.Read(buffer, 0, 2048);
+                int contentLen = fileStream.Read(buffer, 0, buffer.Length);
                 while (contentLen != 0)
                 {
                     strm.Write(buffer, 0, contentLen);
-                    contentLen = fileStream.Read(buffer, 0, 2048);
+                    contentLen = fileStream.Read(buffer, 0, buffer.Length);
                 }
                 strm.Close();
                 fileStream.Close();
